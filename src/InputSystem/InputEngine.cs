@@ -214,8 +214,8 @@ namespace UIManager.InputSystem
 			if (_inputZoneIdToInputZone.ContainsKey(id))
 			{
 				inputZone = _inputZoneIdToInputZone[id];
-				inputZoneIdToInputZone.Remove(id);
 				CleanInputZone(id);
+				inputZoneIdToInputZone.Remove(id);
 
 				inputZone.Clean();
 			}
