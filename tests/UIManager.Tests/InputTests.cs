@@ -70,18 +70,18 @@ namespace UIManager.Tests
             Application.isMobilePlatform = false;
             List<string> events = Listen(engine.RegisterInputZone(1, new RectShape(0, 0, 50, 50), 1, false));
 
-            Touch(engine, 3, TouchPhase.Began, 10, 10);
-            Touch(engine, 4, TouchPhase.Moved, 20, 20);
-            Touch(engine, 3, TouchPhase.Moved, 30, 30);
-            Touch(engine, 4, TouchPhase.Ended, 0, 0);
-            Touch(engine, 3, TouchPhase.Canceled, 0, 0);
+            TouchFrame(engine, 3, TouchPhase.Began, 10, 10);
+            TouchFrame(engine, 4, TouchPhase.Moved, 20, 20);
+            TouchFrame(engine, 3, TouchPhase.Moved, 30, 30);
+            TouchFrame(engine, 4, TouchPhase.Ended, 0, 0);
+            TouchFrame(engine, 3, TouchPhase.Canceled, 0, 0);
 
             Assert.Equal(new[] { "pressed (10, 10)", "moved (30, 30)", "released" }, events);
         }
 
-        private static void Touch(InputEngine engine, int fingerId, TouchPhase phase, float x, float y)
+        private static void TouchFrame(InputEngine engine, int fingerId, TouchPhase phase, float x, float y)
         {
-            Input.SetTouches(new UnityEngine.Touch { fingerId = fingerId, phase = phase, position = new Vector2(x, y) });
+            Input.SetTouches(new Touch { fingerId = fingerId, phase = phase, position = new Vector2(x, y) });
             engine.Update();
         }
 
