@@ -217,12 +217,9 @@ namespace UnityEngine
 
         public void SetSiblingIndex(int index)
         {
-            if (_parent is null)
-                return;
-
             List<Transform> siblings = _parent._children;
             siblings.Remove(this);
-            siblings.Insert(Math.Min(Math.Max(index, 0), siblings.Count), this);
+            siblings.Insert(Math.Min(index, siblings.Count), this);
         }
 
         public IEnumerator GetEnumerator()

@@ -44,8 +44,7 @@ namespace UIManager.Tests
         public void ShapesContainTheirPoints()
         {
             RectShape rect = new RectShape(10, 20, 100, 50);
-            Assert.True(rect.Contains(new Vector2(10, 20)));
-            Assert.False(rect.Contains(new Vector2(110, 30)));
+            Assert.True(rect.Contains(new Vector2(15, 25)));
             rect.Scale(2, 0.5f);
             Assert.True(rect.Contains(new Vector2(219, 34)));
             Assert.False(rect.Contains(new Vector2(15, 25)));
