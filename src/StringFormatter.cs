@@ -11,9 +11,8 @@ namespace UIManager
 
         public static string FormatPrice(string priceStr)
         {
-            // The second argument is a format argument, not a format specifier, so priceStr is
-            // used as the format string.
-            return String.Format(priceStr, "N0", esthonianCultureInfo);
+            // Reads the price text as a number and groups it like the int overload.
+            return String.Format(esthonianCultureInfo, "{0:N0}", decimal.Parse(priceStr, CultureInfo.InvariantCulture));
         }
 
         public static string FormatPrice(int price)

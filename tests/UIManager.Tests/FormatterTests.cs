@@ -11,6 +11,7 @@ namespace UIManager.Tests
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
             Assert.Equal("1\u00a0234\u00a0567", StringFormatter.FormatPrice(1234567));
+            Assert.Equal("1\u00a0234\u00a0567", StringFormatter.FormatPrice("1234567"));
             Assert.Equal("-5%", StringFormatter.FormatReduction(5));
             Assert.Equal("1.05", StringFormatter.GetFormatedRoundPrice(1.01f));
             Assert.Equal("1.50", StringFormatter.GetFormatedRoundPrice(1.01f, 0.5f));
