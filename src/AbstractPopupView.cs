@@ -147,8 +147,7 @@ namespace UIManager
 
         /// <summary>
         /// Replaces each {:name} placeholder with args[name], or with empty text if the key is
-        /// absent. The name goes into a regex unescaped, so regex characters in it change the
-        /// match.
+        /// absent.
         /// </summary>
         public void UpdateText(string key, string newText, Dictionary<string, string> args)
         {
@@ -161,11 +160,11 @@ namespace UIManager
 
                 if (args.ContainsKey(capture))
                 {
-                    newText = Regex.Replace(newText, "{:" + capture + "}", args[capture]);
+                    newText = newText.Replace("{:" + capture + "}", args[capture]);
                 }
                 else
                 {
-                    newText = Regex.Replace(newText, "{:" + capture + "}", "");
+                    newText = newText.Replace("{:" + capture + "}", "");
                 }
             }
 

@@ -114,13 +114,11 @@ namespace UIManager
                 string groupValue = match.Groups[1].Value;
                 if(args.ContainsKey(groupValue))
                 {
-                    // The name is put into the pattern unescaped, so names that hold regex
-                    // characters may fail to match or may throw.
-                    txt = Regex.Replace(txt, "{:" + groupValue + "}", args[groupValue]);
+                    txt = txt.Replace("{:" + groupValue + "}", args[groupValue]);
                 }
                 else
                 {
-                    txt = Regex.Replace(txt, "{:" + groupValue + "}", "");
+                    txt = txt.Replace("{:" + groupValue + "}", "");
                 }
             }
 
