@@ -209,9 +209,9 @@ namespace UIManager
 
         public static string GetFormatedRoundPrice(float price, float round = 0.05f)
         {
-            // Rounds up to the next step, so 1.01 with the default 0.05 gives "1.05". Float error
-            // can push an exact multiple one step higher.
-            return (Mathf.Ceil(price / round) * round).ToString("0.00");
+            // Rounds up to the next step, so 1.01 with the default 0.05 gives "1.05". Works in
+            // decimal so that an exact multiple such as 0.09 with 0.01 stays where it is.
+            return (Math.Ceiling((decimal)price / (decimal)round) * (decimal)round).ToString("0.00");
         }
     }
 }

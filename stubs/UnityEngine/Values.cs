@@ -1,7 +1,4 @@
-// A stand-in for the Unity engine, which can't run here: the value types and the one Mathf
-// function that the library calls.
-using System;
-
+// A stand-in for the Unity engine, which can't run here: the value types that the library calls.
 namespace UnityEngine
 {
     public struct Vector2
@@ -75,14 +72,6 @@ namespace UnityEngine
         public bool Contains(Vector2 point)
         {
             return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
-        }
-    }
-
-    public static class Mathf
-    {
-        public static float Ceil(float f)
-        {
-            return (float)Math.Ceiling(f);
         }
     }
 }

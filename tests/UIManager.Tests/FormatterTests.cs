@@ -15,6 +15,7 @@ namespace UIManager.Tests
             Assert.Equal("-5%", StringFormatter.FormatReduction(5));
             Assert.Equal("1.05", StringFormatter.GetFormatedRoundPrice(1.01f));
             Assert.Equal("1.50", StringFormatter.GetFormatedRoundPrice(1.01f, 0.5f));
+            Assert.Equal("0.09", StringFormatter.GetFormatedRoundPrice(0.09f, 0.01f));
         }
 
         [Fact]
