@@ -284,7 +284,7 @@ namespace UIManager
             {
                 if (quantities[i] > 0)
                 {
-                    GameObject layoutElement = (GameObject)Instantiate(rewardLayoutElement);
+                    GameObject layoutElement = Instantiate(rewardLayoutElement);
                     layoutElement.transform.SetParent(rewardLayoutGroup.transform, false);
 
                     // Uses the first Text and first Image in the element, so the prefab's

@@ -31,9 +31,9 @@ namespace UnityEngine
         /// <summary>
         /// Clones a GameObject with its components and children, outside any parent.
         /// </summary>
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            return ((GameObject)original).Clone();
+            return (original as GameObject).Clone() as T;
         }
 
         public static bool operator ==(Object a, Object b)
