@@ -38,31 +38,30 @@ namespace UIManager
 
         public static string GetFormatedMillisecondTime(int time)
         {
-            int t_seconds = time / 1000;
-            // Named as minutes but holds seconds modulo 60, and t_hour holds whole minutes: 125500
-            // ms gives "02:05.500".
-            int t_minute = t_seconds % 60;
-            int t_hour = t_seconds / 60;
-            int t_millisecond = time - (t_seconds * 1000);
+            int t_totalSeconds = time / 1000;
+            // 125500 ms gives "02:05.500".
+            int t_second = t_totalSeconds % 60;
+            int t_minute = t_totalSeconds / 60;
+            int t_millisecond = time - (t_totalSeconds * 1000);
 
-            return string.Format("{0}:{1}.{2}", t_hour.ToString("00"), t_minute.ToString("00"), t_millisecond.ToString("000"));
+            return string.Format("{0}:{1}.{2}", t_minute.ToString("00"), t_second.ToString("00"), t_millisecond.ToString("000"));
         }
 
         public static string GetFormatedCentisecondTime(int time, bool alwaysDisplayMinutes = false)
         {
-            int t_seconds = time / 1000;
-            int t_minute = t_seconds % 60;
-            int t_hour = t_seconds / 60;
+            int t_totalSeconds = time / 1000;
+            int t_second = t_totalSeconds % 60;
+            int t_minute = t_totalSeconds / 60;
             // Drops the last millisecond digit, so 61234 ms gives "01:01.23" when
             // alwaysDisplayMinutes is false.
-            int t_centisecond = (time - (t_seconds * 1000)) / 10;
+            int t_centisecond = (time - (t_totalSeconds * 1000)) / 10;
 
-            if (t_hour == 0 && (alwaysDisplayMinutes == false))
+            if (t_minute == 0 && (alwaysDisplayMinutes == false))
             {
-                return string.Format("{0}.{1}", t_minute.ToString("00"), t_centisecond.ToString("00"));
+                return string.Format("{0}.{1}", t_second.ToString("00"), t_centisecond.ToString("00"));
             }
             else
-                return string.Format("{0}:{1}.{2}", t_hour.ToString("00"), t_minute.ToString("00"), t_centisecond.ToString("00"));
+                return string.Format("{0}:{1}.{2}", t_minute.ToString("00"), t_second.ToString("00"), t_centisecond.ToString("00"));
         }
 
         public static string GetFormatedTime(int time, bool alwaysDisplayMinutes = false, bool alwaysDisplayHours = false)

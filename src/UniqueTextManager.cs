@@ -194,14 +194,12 @@ namespace UIManager
 
         public string GetFormatedMillisecondTime(int time)
         {
-            int t_seconds = time / 1000;
-            int t_minute = t_seconds % 60;
-            // Same layout as StringFormatter: the first field holds whole minutes and the second
-            // holds seconds.
-            int t_hour = t_seconds / 60;
-            int t_millisecond = time - (t_seconds * 1000);
+            int t_totalSeconds = time / 1000;
+            int t_second = t_totalSeconds % 60;
+            int t_minute = t_totalSeconds / 60;
+            int t_millisecond = time - (t_totalSeconds * 1000);
 
-            return string.Format("{0}:{1}.{2}", t_hour.ToString("00"), t_minute.ToString("00"), t_millisecond.ToString("000"));
+            return string.Format("{0}:{1}.{2}", t_minute.ToString("00"), t_second.ToString("00"), t_millisecond.ToString("000"));
         }
         public bool GetUniqueTextVisibility(uint id)
         {
