@@ -24,16 +24,16 @@ namespace UIManager
 
         public static string FormatReduction(int reduction)
         {
-            StringBuilder _builder = new StringBuilder();
+            StringBuilder builder = new StringBuilder();
 
-            _builder.Append("-");
+            builder.Append("-");
             // The sign is never checked, so a negative input gives "--5%".
-            _builder.Append(reduction);
-            _builder.Append("%");
+            builder.Append(reduction);
+            builder.Append("%");
 
 
 
-            return _builder.ToString();
+            return builder.ToString();
         }
 
         public static string GetFormatedMillisecondTime(int time)
